@@ -36,8 +36,9 @@ public static class Scenes
         gm.menues = Objects("menu", 4, false);
         gm.PlayerHealth = new GameObject("PlayerHealth").AddComponent<Slider>();
         gm.EnemyHealth = new GameObject("EnemyHealth").AddComponent<Slider>();
-        new GameObject("bullet").AddComponent<AudioSource>().enabled = false;
-        GameObject.Find("bullet").AddComponent<bulletSound>();
+        var bullet = new GameObject("bullet");
+        bullet.AddComponent<AudioSource>().enabled = false;
+        bullet.AddComponent<bulletSound>();
         return gm;
     }
 }
