@@ -7,9 +7,10 @@ using UnityEngine.UI;
 
 int pick = args.Length > 0 ? int.Parse(args[0]) : 1;
 var buttons = Scenes.MainMenu();
-GameObject.Find("music").GetComponent<backgroundmusic>().playstop();
+var music = GameObject.Find("music");
+music.GetComponent<backgroundmusic>().playstop();
 Host.Step(0.02f);
-Console.WriteLine("Music playing: " + GameObject.Find("music").audio.isPlaying);
+Console.WriteLine("Music playing: " + music.audio.isPlaying);
 Console.WriteLine("Unlocked levels: " + string.Join(", ", buttons.Where(b => b.GetComponent<Button>().interactable).Select(b => b.num)));
 if (!buttons[pick - 1].GetComponent<Button>().interactable)
 {

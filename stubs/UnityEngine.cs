@@ -139,7 +139,6 @@ namespace UnityEngine
             Host.scene.Clear();
             loadedLevelName = name;
             loadedLevel = index;
-            quitRequested = false;
         }
     }
 
