@@ -281,6 +281,7 @@ public class GameManager : MonoBehaviour {
         {
             PlayerHealth.maxValue = 400;
             PlayerHealth.value = 400;
+            health = 400;
 
             target_enemy = 16;
             EnemyHealth.maxValue = target_enemy;
@@ -293,6 +294,7 @@ public class GameManager : MonoBehaviour {
         {
             PlayerHealth.maxValue = 500;
             PlayerHealth.value = 500;
+            health = 500;
 
             target_enemy = 15;
             EnemyHealth.maxValue = target_enemy;
@@ -305,6 +307,7 @@ public class GameManager : MonoBehaviour {
         {
             PlayerHealth.maxValue = 500;
             PlayerHealth.value = 500;
+            health = 500;
 
             target_enemy = 7;
             EnemyHealth.maxValue = target_enemy;

@@ -41,6 +41,7 @@ public class JobTests
         Assert.True(Advertisement.isInitialized && HeyzapAds.started);
         Assert.Equal(new[] { 5 }, Enumerable.Range(0, 8).Where(i => gm.Levels[i].activeSelf));
         Assert.Equal(400, gm.PlayerHealth.value);
+        Assert.Equal(400, gm.health);
         Assert.Equal(16, gm.EnemyHealth.maxValue);
         Assert.Equal(16, gm.EnemyHealth.value);
         Assert.Equal(30, gm.player.transform.position.x);
