@@ -237,7 +237,7 @@ public class GameManager : MonoBehaviour {
 
             target_enemy = 6;
             EnemyHealth.maxValue = target_enemy;
-            EnemyHealth.value = target_enemy; ;
+            EnemyHealth.value = target_enemy;
         }
 
         if (PlayerPrefs.GetInt("myLevel") == 2)
@@ -247,7 +247,7 @@ public class GameManager : MonoBehaviour {
 
             target_enemy = 8;
             EnemyHealth.maxValue = target_enemy;
-            EnemyHealth.value = target_enemy; ;
+            EnemyHealth.value = target_enemy;
 
             player.transform.position = new Vector3(PlayerPoints[0].transform.position.x, PlayerPoints[0].transform.position.y, PlayerPoints[0].transform.position.z);
 
@@ -260,7 +260,7 @@ public class GameManager : MonoBehaviour {
 
             target_enemy = 14;
             EnemyHealth.maxValue = target_enemy;
-            EnemyHealth.value = target_enemy; ;
+            EnemyHealth.value = target_enemy;
 
             player.transform.position = new Vector3(PlayerPoints[1].transform.position.x, PlayerPoints[1].transform.position.y, PlayerPoints[1].transform.position.z);
 
@@ -272,7 +272,7 @@ public class GameManager : MonoBehaviour {
 
             target_enemy = 15;
             EnemyHealth.maxValue = target_enemy;
-            EnemyHealth.value = target_enemy; ;
+            EnemyHealth.value = target_enemy;
 
             player.transform.position = new Vector3(PlayerPoints[2].transform.position.x, PlayerPoints[2].transform.position.y, PlayerPoints[2].transform.position.z);
 
@@ -285,7 +285,7 @@ public class GameManager : MonoBehaviour {
 
             target_enemy = 16;
             EnemyHealth.maxValue = target_enemy;
-            EnemyHealth.value = target_enemy; ;
+            EnemyHealth.value = target_enemy;
 
             player.transform.position = new Vector3(PlayerPoints[3].transform.position.x, PlayerPoints[3].transform.position.y, PlayerPoints[3].transform.position.z);
 
@@ -298,7 +298,7 @@ public class GameManager : MonoBehaviour {
 
             target_enemy = 15;
             EnemyHealth.maxValue = target_enemy;
-            EnemyHealth.value = target_enemy; ;
+            EnemyHealth.value = target_enemy;
 
             player.transform.position = new Vector3(PlayerPoints[4].transform.position.x, PlayerPoints[4].transform.position.y, PlayerPoints[4].transform.position.z);
 
@@ -311,7 +311,7 @@ public class GameManager : MonoBehaviour {
 
             target_enemy = 7;
             EnemyHealth.maxValue = target_enemy;
-            EnemyHealth.value = target_enemy; ;
+            EnemyHealth.value = target_enemy;
 
             player.transform.position = new Vector3(PlayerPoints[5].transform.position.x, PlayerPoints[5].transform.position.y, PlayerPoints[5].transform.position.z);
 
