@@ -82,9 +82,6 @@ public class GameManager : MonoBehaviour {
         // once.
         if (health < 20 && !gameover)
         {
-            if (gameover)
-                return;
-
             gameover = true;
             StartCoroutine(MenuGameOver());
         }
@@ -231,7 +228,6 @@ public class GameManager : MonoBehaviour {
     {
         if (PlayerPrefs.GetInt("myLevel") == 1)
         {
-            target_enemy = 6;
             PlayerHealth.maxValue = 300;
             PlayerHealth.value = 300;
 
