@@ -245,7 +245,7 @@ public class GameManager : MonoBehaviour {
             EnemyHealth.maxValue = target_enemy;
             EnemyHealth.value = target_enemy;
 
-            player.transform.position = new Vector3(PlayerPoints[0].transform.position.x, PlayerPoints[0].transform.position.y, PlayerPoints[0].transform.position.z);
+            player.transform.position = PlayerPoints[0].transform.position;
 
         }
         else if (PlayerPrefs.GetInt("myLevel") == 3)
@@ -258,7 +258,7 @@ public class GameManager : MonoBehaviour {
             EnemyHealth.maxValue = target_enemy;
             EnemyHealth.value = target_enemy;
 
-            player.transform.position = new Vector3(PlayerPoints[1].transform.position.x, PlayerPoints[1].transform.position.y, PlayerPoints[1].transform.position.z);
+            player.transform.position = PlayerPoints[1].transform.position;
 
         }
         else if (PlayerPrefs.GetInt("myLevel") == 4)
@@ -270,7 +270,7 @@ public class GameManager : MonoBehaviour {
             EnemyHealth.maxValue = target_enemy;
             EnemyHealth.value = target_enemy;
 
-            player.transform.position = new Vector3(PlayerPoints[2].transform.position.x, PlayerPoints[2].transform.position.y, PlayerPoints[2].transform.position.z);
+            player.transform.position = PlayerPoints[2].transform.position;
 
         }
         else if (PlayerPrefs.GetInt("myLevel") == 5)
@@ -283,7 +283,7 @@ public class GameManager : MonoBehaviour {
             EnemyHealth.maxValue = target_enemy;
             EnemyHealth.value = target_enemy;
 
-            player.transform.position = new Vector3(PlayerPoints[3].transform.position.x, PlayerPoints[3].transform.position.y, PlayerPoints[3].transform.position.z);
+            player.transform.position = PlayerPoints[3].transform.position;
 
         }
         else if (PlayerPrefs.GetInt("myLevel") == 6)
@@ -296,7 +296,7 @@ public class GameManager : MonoBehaviour {
             EnemyHealth.maxValue = target_enemy;
             EnemyHealth.value = target_enemy;
 
-            player.transform.position = new Vector3(PlayerPoints[4].transform.position.x, PlayerPoints[4].transform.position.y, PlayerPoints[4].transform.position.z);
+            player.transform.position = PlayerPoints[4].transform.position;
 
         }
         else if (PlayerPrefs.GetInt("myLevel") == 7)
@@ -309,7 +309,7 @@ public class GameManager : MonoBehaviour {
             EnemyHealth.maxValue = target_enemy;
             EnemyHealth.value = target_enemy;
 
-            player.transform.position = new Vector3(PlayerPoints[5].transform.position.x, PlayerPoints[5].transform.position.y, PlayerPoints[5].transform.position.z);
+            player.transform.position = PlayerPoints[5].transform.position;
 
         }
     }
